@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class Bomb : MonoBehaviour {
+
+	bool s = true;
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+
+	void OnTriggerEnter(Collider other){
+		if (!s)return;
+		GameObject Collider = other.gameObject;
+		
+		if (Collider.CompareTag("MyTank")) {
+			s = false;
+			Manager manager = FindObjectOfType<Manager>();
+			
+			manager.SetScore (1, 6);
+			for (int i = 0; i < GameObject.FindGameObjectsWithTag ("EnemyTank").Length; i++) {
+				GameObject T=GameObject.FindGameObjectsWithTag ("EnemyTank").GetValue(i)as GameObject;
+				T.GetComponent<EnemyTank>().destroy(true);
+			
+				Destroy(gameObject);
+	}
+}
+	}
+}

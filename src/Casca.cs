@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class Casca : MonoBehaviour {
+	
+	bool s = true;
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+	
+	void OnTriggerEnter(Collider other){
+		if (!s)return;
+		GameObject Colider = other.gameObject;
+		
+		if (Colider.CompareTag("MyTank")) {
+			s = false;
+			Colider.GetComponentInParent<Tank>().SetGood();
+			Manager manager = FindObjectOfType<Manager>();
+			manager.SetScore (1, 6);
+			Destroy(gameObject);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TankCollider : MonoBehaviour
+{
+	public Tank MainObject;
+
+	public void destroy()
+	{
+		MainObject.destroy();
+	}
+}
