@@ -1,0 +1,411 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Obj = UnityEngine.Object;
+
+public class GameTests : StageTest
+{
+	[Fact]
+	public void LevelStartBuildsTheFieldOneTilePerFrameThenStartsThePlayers()
+	{
+		Step(1);
+		Data.PlayerLevel = 3;
+		Send("MainMenu", "Play", "3");
+		Step(11);
+		Transform world = GameObject.Find("World1(Clone)").transform;
+		int Tiles() => Engine.AllObjects().Count(g => g.transform.parent == world && g.name.EndsWith("(Clone)"));
+		Assert.Equal(10, Tiles());
+		Step(1);
+		Assert.Equal(11, Tiles());
+		Assert.False(Named("Interface").activeSelf);
+		Step(188);
+		Manager manager = Find<Manager>();
+		Assert.Equal(169, Tiles());
+		Assert.Equal(2, manager.Live);
+		Assert.Equal(20, manager.Enemy); // 20 + 3 / 2, one of them on the field
+		Assert.Equal("2", Text("Lives"));
+		Assert.Equal("20", Text("Enemies"));
+		Assert.Equal(new Vector3(4.5f, 0, 0.5f), PlayerAt);
+		Assert.True(Player.Aura.activeSelf);
+		Vector3 camera = Named("Camera").transform.position;
+		Hold(50, KeyCode.UpArrow);
+		Assert.True(Named("Camera").transform.position.z > camera.z);
+		Step(500);
+		Assert.False(Player.Aura.activeSelf);
+		Assert.Equal(0, Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TheWorldComesFromTheStage()
+	{
+		foreach ((int stage, string world) in new[] { (7, "World1"), (8, "World2"), (15, "World3"), (28, "World4"), (34, "World5") })
+		{
+			Commands.Start(DataFolder, 1);
+			Step(1);
+			Data.PlayerLevel = 35;
+			Send("MainMenu", "Play", stage.ToString());
+			Step(3);
+			Assert.NotNull(GameObject.Find(world + "(Clone)"));
+		}
+	}
+
+	[Fact]
+	public void DriveTurnsMovesAndStopsAtWallsAndWater()
+	{
+		Play(1, (4, 2, 19));
+		Quiet();
+		Hold(100, KeyCode.UpArrow);
+		Assert.Equal(180, Player.transform.eulerAngles.y, 1);
+		Assert.InRange(PlayerAt.z, 1.55f, 1.61f);
+		Hold(100, KeyCode.DownArrow);
+		Assert.InRange(PlayerAt.z, 0.39f, 0.45f);
+		Send("LEFT", "OnPress", "true");
+		Step(50);
+		Send("LEFT", "OnPress", "false");
+		float x = PlayerAt.x;
+		Step(10);
+		Assert.InRange(x, 3.4f, 3.5f);
+		Assert.Equal(x, PlayerAt.x);
+		Assert.Equal(90, Player.transform.eulerAngles.y, 1);
+	}
+
+	[Fact]
+	public void IceHalvesTheSpeedAndGrassKeepsMomentumBothLeaveTracks()
+	{
+		Play(1, (4, 1, 22), (4, 2, 22), (3, 0, 20), (2, 0, 20), (1, 0, 20));
+		Quiet();
+		Hold(40, KeyCode.UpArrow);
+		float start = PlayerAt.z;
+		Hold(40, KeyCode.UpArrow);
+		Assert.InRange(PlayerAt.z - start, 0.38f, 0.44f);
+		Assert.Contains(Obj.FindObjectsOfType<Sled>(), s => s.name == "Sled(Clone)");
+		Hold(80, KeyCode.DownArrow);
+		Hold(60, KeyCode.LeftArrow);
+		float x = PlayerAt.x;
+		Step(10);
+		Assert.True(PlayerAt.x < x - 0.1f);
+		Assert.Contains(Obj.FindObjectsOfType<Sled>(), s => s.name == "Tre(Clone)");
+	}
+
+	[Fact]
+	public void ShellBreaksTheBricksItHitsAndThoseBesideIt()
+	{
+		Play(1, (4, 3, 1));
+		Quiet();
+		Hold(1, KeyCode.Space);
+		Assert.Single(Obj.FindObjectsOfType<Projectile>());
+		Step(40);
+		Assert.Equal(12, Count("Bricks", 4, 3));
+		Assert.Empty(Obj.FindObjectsOfType<Projectile>());
+		Send("MyResp", "StartFire");
+		Step(1);
+		Send("MyResp", "EndFire");
+		Step(40);
+		Assert.Equal(8, Count("Bricks", 4, 3));
+		Send("FIRE", "OnPress", "true");
+		Step(1);
+		Send("FIRE", "OnPress", "false");
+		Step(40);
+		Assert.Equal(4, Count("Bricks", 4, 3));
+	}
+
+	[Fact]
+	public void ShellsAtATimeDependOnTheTankType()
+	{
+		foreach ((int tank, int most) in new[] { (1, 1), (2, 1), (3, 4), (4, 1) })
+		{
+			Commands.Start(DataFolder, 1);
+			Play(1, tank);
+			Quiet();
+			int seen = 0;
+			Input.SetKeys(new[] { KeyCode.Space });
+			for (int i = 0; i < 60; i++)
+			{
+				Step(1);
+				seen = System.Math.Max(seen, Obj.FindObjectsOfType<Projectile>().Length);
+			}
+			Assert.Equal(most, seen);
+		}
+	}
+
+	[Fact]
+	public void StoneBreaksOnlyWithBBAndNonStopShellsGoOnThroughBricks()
+	{
+		Play(1, 1, (4, 3, 10));
+		Quiet();
+		Hold(1, KeyCode.Space);
+		Step(40);
+		Assert.Equal(4, Count("Stone", 4, 3));
+		Commands.Start(DataFolder, 1);
+		Play(1, 4, (4, 3, 10));
+		Quiet();
+		Hold(1, KeyCode.Space);
+		Step(40);
+		Assert.True(Count("Stone", 4, 3) < 4);
+		Commands.Start(DataFolder, 1);
+		Play(1, 2, (4, 2, 19), (4, 3, 21), (4, 4, 1), (4, 7, 1));
+		Quiet();
+		Hold(1, KeyCode.Space);
+		Step(60);
+		Assert.True(Count("Bricks", 4, 4) < 16 && Count("Bricks", 4, 7) < 16);
+	}
+
+	[Fact]
+	public void ShellsOfOppositeSidesCancelOut()
+	{
+		Play(1);
+		Quiet();
+		GameObject enemyShell = Obj.Instantiate(Find<EnemyRespown>().Tanks[0].GetComponentInChildren<Gun>().Projectile, new Vector3(4.5f, 0.5f, 8), Quaternion.identity);
+		enemyShell.GetComponent<Projectile>().SetEnemy();
+		Hold(1, KeyCode.Space);
+		Step(40);
+		Assert.Empty(Obj.FindObjectsOfType<Projectile>());
+		Assert.Equal(4, Count("Stone", 4, 11));
+	}
+}
+
+public class EnemyTests : StageTest
+{
+	static EnemyTank[] Enemies => Obj.FindObjectsOfType<EnemyTank>();
+
+	[Fact]
+	public void EnemiesComeFromTheThreePointsAtTheStagesPaceAtMostFourAtOnce()
+	{
+		Manager manager = Play(1);
+		var frames = new System.Collections.Generic.List<int>();
+		int left = manager.Enemy;
+		for (int i = 0; i < 900; i++)
+		{
+			Step(1);
+			if (manager.Enemy == left) continue;
+			left = manager.Enemy;
+			frames.Add(Engine.Frame);
+			Vector3 p = Enemies.Last().transform.position;
+			Assert.Contains(p.x, new[] { 0.5f, 6.5f, 12.5f });
+			Assert.Equal(12.5f, p.z);
+		}
+		Assert.Equal(3, frames.Count);
+		Assert.InRange(frames[1] - frames[0], 158, 159);
+		Assert.Equal(4, Enemies.Length);
+		Step(1);
+		Assert.Equal("16", Text("Enemies"));
+	}
+
+	[Fact]
+	public void LateStagesSendTheHeaviestTanksAtTheShortestIntervalEveryFourthThenSeventhFlashing()
+	{
+		Step(1);
+		Send("MainMenu", "Play", "1");
+		Data.Stage = 45;
+		Step(180);
+		Manager manager = Find<Manager>();
+		manager.Stop();
+		Find<EnemyRespown>().NumberTanks = 20;
+		Step(280);
+		EnemyTank[] enemies = Enemies;
+		Assert.Equal(11, enemies.Length);
+		Assert.All(enemies, e => Assert.Equal(4, e.Type));
+		bool[] flashing = enemies.Select(e => e.Body.GetComponent<Renderer>().material.color != Color.white).ToArray();
+		Assert.Equal(new[] { 3, 10 }, Enumerable.Range(0, 11).Where(i => flashing[i]));
+	}
+
+	[Fact]
+	public void AHitTakesALifeSmokeThenFireThenTheKillCountsForItsType()
+	{
+		Manager manager = Play(1);
+		Quiet();
+		EnemyTank enemy = Enemy(2, 4, 6);
+		manager.Stop();
+		string[] after = { "Smoke(Clone)", "Fire(Clone)" };
+		for (int shot = 0; shot < 2; shot++)
+		{
+			Hold(1, KeyCode.Space);
+			Step(50);
+			Assert.Equal(2 - shot, enemy.Live);
+			Assert.Contains(enemy.GetComponentsInChildren<Transform>(), t => t.name == after[shot]);
+		}
+		Hold(1, KeyCode.Space);
+		Step(50);
+		Assert.True(enemy == null);
+		Assert.Equal(1, manager.GetScore(1, 3));
+		Assert.Contains(Engine.AllObjects(), g => g.name == "Crash(Clone)");
+	}
+
+	[Fact]
+	public void KillingAFlashingTankSendsTheAircraftWhoseBoxBecomesABonus()
+	{
+		Manager manager = Play(1);
+		Quiet();
+		EnemyTank enemy = Enemy(0, 4, 6);
+		enemy.SetBonus();
+		manager.Stop();
+		Hold(1, KeyCode.Space);
+		Step(50);
+		Aircraft aircraft = Find<Aircraft>();
+		Assert.True(aircraft.Effect.activeSelf);
+		Step(120);
+		Assert.NotNull(Find<Box>());
+		Step(200);
+		Assert.False(aircraft.Effect.activeSelf);
+		Assert.Equal(new Vector3(-2, 3, -2), aircraft.transform.position);
+		Assert.Contains('+', Commands.Show());
+	}
+}
+
+public class BonusTests : StageTest
+{
+	static void Pick(Manager manager, System.Type bonus)
+	{
+		GameObject original = manager.Bonus.First(b => b.GetComponent(bonus) != null);
+		Obj.Instantiate(original, new Vector3(PlayerAt.x, 0, PlayerAt.z), Quaternion.identity);
+		Step(2);
+	}
+
+	[Fact]
+	public void StarLiveCascaAndClockEachCount500()
+	{
+		Manager manager = Play(1);
+		Quiet();
+		Pick(manager, typeof(Star));
+		Assert.Equal(2, Player.Type);
+		Pick(manager, typeof(Live));
+		Assert.Equal(3, manager.Live);
+		Step(510);
+		Assert.False(Player.Aura.activeSelf);
+		Pick(manager, typeof(Casca));
+		Assert.True(Player.Aura.activeSelf);
+		EnemyTank enemy = Enemy(0, 6, 8);
+		Pick(manager, typeof(Clock));
+		Vector3 stopped = enemy.transform.position;
+		Step(490);
+		Assert.Equal(stopped, enemy.transform.position);
+		Assert.True(manager.IsStop());
+		Step(20);
+		Assert.False(manager.IsStop());
+		Assert.False(Player.Aura.activeSelf);
+		Assert.Equal(4, manager.GetScore(1, 6));
+	}
+
+	[Fact]
+	public void BoatCrossesWaterAndIsKeptWhileOnIt()
+	{
+		Manager manager = Play(1, (4, 2, 19), (4, 3, 19));
+		Quiet();
+		Pick(manager, typeof(Boat));
+		Assert.True(Player.Boat.GetComponent<MeshRenderer>().enabled);
+		Hold(130, KeyCode.UpArrow);
+		Assert.Equal(3, (int)PlayerAt.z);
+		Step(600);
+		Assert.True(Player.Boat.GetComponent<MeshRenderer>().enabled);
+		Hold(100, KeyCode.UpArrow);
+		Step(1);
+		Assert.False(Player.Boat.GetComponent<MeshRenderer>().enabled);
+		Hold(150, KeyCode.DownArrow);
+		Assert.InRange(PlayerAt.z, 4.4f, 4.45f);
+	}
+
+	[Fact]
+	public void LopataTurnsTheHQsBricksToStoneForTenSeconds()
+	{
+		Manager manager = Play(1);
+		Quiet();
+		Pick(manager, typeof(Lopata));
+		Step(1);
+		foreach ((int x, int z) in new[] { (5, 0), (5, 1), (6, 1), (7, 1), (7, 0) })
+			Assert.Equal((4, 0), (Count("Stone", x, z), Count("Bricks", x, z)));
+		Step(500);
+		Assert.Equal((0, 16), (Count("Stone", 6, 1), Count("Bricks", 6, 1)));
+	}
+
+	[Fact]
+	public void BombExplodesEveryEnemyUncounted()
+	{
+		Manager manager = Play(1);
+		Quiet();
+		Enemy(0, 2, 8);
+		Enemy(2, 9, 10);
+		Pick(manager, typeof(Bomb));
+		Step(1);
+		Assert.Empty(Obj.FindObjectsOfType<EnemyTank>());
+		Assert.Equal((0, 0, 1), (manager.GetScore(1, 1), manager.GetScore(1, 3), manager.GetScore(1, 6)));
+	}
+}
+
+public class EndTests : StageTest
+{
+	static void Shoot(int x, int z)
+	{
+		GameObject shell = Obj.Instantiate(Find<EnemyRespown>().Tanks[0].GetComponentInChildren<Gun>().Projectile, new Vector3(x + 0.5f, 0.5f, z + 0.5f), Quaternion.identity);
+		shell.GetComponent<Projectile>().SetEnemy();
+	}
+
+	[Fact]
+	public void AnEnemyShellDestroysTheUnshieldedPlayerWhoComesBackAsAShieldedTypeOne()
+	{
+		Manager manager = Play(1, 3);
+		Quiet();
+		Shoot(4, 4);
+		Step(40);
+		Assert.Equal(3, Player.Type);
+		Step(500);
+		Shoot(4, 4);
+		Step(40);
+		Assert.Equal(1, manager.Live);
+		Assert.Equal("1", Text("Lives"));
+		Step(30);
+		Assert.Equal((1, true), (Player.Type, Player.Aura.activeSelf));
+	}
+
+	[Fact]
+	public void AShellInTheHQEndsTheGameTheSphereDestroysEveryTank()
+	{
+		Manager manager = Play(1, (6, 1, 0), (6, 2, 0));
+		Quiet();
+		EnemyTank enemy = Enemy(0, 9, 3);
+		manager.Stop();
+		Shoot(6, 3);
+		Step(30);
+		Assert.True(manager.IsGameOver());
+		Assert.NotNull(Find<Destroyer>());
+		Assert.False(Named("GameOver").activeSelf);
+		Step(30);
+		Assert.True(enemy == null && Find<MyRespown>().MyTank == null);
+		Step(20);
+		Assert.Contains("GAME OVER", Commands.Show());
+	}
+
+	[Fact]
+	public void ShellsOnTheHQsBricksSoundTheAlarmForThreeSeconds()
+	{
+		Play(1);
+		Quiet();
+		Shoot(7, 3);
+		Step(30);
+		AudioSource alarm = GameObject.FindGameObjectWithTag("Shtab").GetComponent<AudioSource>();
+		Assert.True(alarm.isPlaying);
+		Step(150);
+		Assert.False(alarm.isPlaying);
+	}
+
+	[Fact]
+	public void NoLivesLeftIsGameOverButOnStage35ItIsAWin()
+	{
+		Manager manager = Play(1);
+		Quiet();
+		manager.Live = 1;
+		Step(500);
+		Shoot(4, 4);
+		Step(100);
+		Assert.True(manager.IsGameOver());
+		Assert.True(Named("GameOver").activeSelf);
+		Commands.Start(DataFolder, 1);
+		Step(1);
+		Data.PlayerLevel = 35;
+		manager = Play(35);
+		manager.GameOver();
+		Step(60);
+		Assert.True(manager.IsWin());
+		Assert.Equal("STAGE 35", Text("Stage"));
+		Assert.Contains("Next: not interactable", Commands.Show());
+	}
+}
