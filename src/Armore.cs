@@ -43,6 +43,7 @@ public class Armore : MonoBehaviour
 				GameObject SefTank = FindObjectOfType<MyRespown>().MyTank;
 				Physics.IgnoreCollision(c.GetComponent<Collider>(), SefTank.GetComponent<Collider>(), false);
 
+				c.GetComponent<Projectile>().Parent.Destr(c);
 				c.GetComponent<Projectile>().SetEnemy();
 				c.GetComponent<Projectile>().Speed = -c.GetComponent<Projectile>().Speed;
 			}

@@ -399,13 +399,184 @@ public class EndTests : StageTest
 		Assert.True(manager.IsGameOver());
 		Assert.True(Named("GameOver").activeSelf);
 		Commands.Start(DataFolder, 1);
-		Step(1);
-		Data.PlayerLevel = 35;
 		manager = Play(35);
 		manager.GameOver();
 		Step(60);
 		Assert.True(manager.IsWin());
 		Assert.Equal("STAGE 35", Text("Stage"));
 		Assert.Contains("Next: not interactable", Commands.Show());
+	}
+}
+
+public class WinTests : StageTest
+{
+	[Fact]
+	public void WinCountsKillsAndPointsUpReportsTheTotalUnlocksTheAchievementThenAnAd()
+	{
+		PlayerPrefs.SetFloat("AdPeriod", 1);
+		Manager manager = Play(34);
+		Quiet();
+		Enemy(0, 4, 6);
+		manager.Stop();
+		Hold(1, KeyCode.Space);
+		Step(50);
+		manager.Enemy = 0;
+		Step(51);
+		Assert.Equal("STAGE 34", Text("Stage"));
+		Assert.False(Data.AdIsShow());
+		Step(60);
+		Assert.Equal(("1", "100", "100"), (Text("Kills1_1"), Text("Points1_1"), Text("Total1")));
+		var games = GooglePlayGames.PlayGamesPlatform.Instance;
+		Assert.Equal(new long[] { 100 }, games.Scores[GPGSIds.leaderboard_ochki]);
+		Assert.Equal(100, games.Progress[GPGSIds.achievement_complete]);
+		Assert.True(Data.AdIsShow());
+	}
+
+	[Fact]
+	public void OnBossStagesTheBossComesLastItsArmourTurnsShellsBackCrushesBricksAndItsKillWins()
+	{
+		Manager manager = Play(7, (5, 2, 0), (6, 2, 0), (7, 2, 0), (8, 2, 0));
+		Quiet();
+		manager.Enemy = 0;
+		Step(30);
+		EnemyTank boss = Find<EnemyTank>();
+		Assert.Equal(5, boss.Type);
+		manager.Stop();
+		boss.transform.eulerAngles = Vector3.zero;
+		boss.transform.position = new Vector3(4.5f, 0, 4.5f);
+		Hold(1, KeyCode.Space);
+		Step(30);
+		Projectile shell = Find<Projectile>();
+		Assert.True(shell.isEnemy() && shell.Speed < 0);
+		boss.transform.position = new Vector3(9.5f, 0, 8.6f);
+		manager.NewTile(9, 7, 1);
+		Step(3);
+		Assert.Equal(12, Count("Bricks", 9, 7));
+		Hold(90, KeyCode.UpArrow);
+		boss.transform.position = new Vector3(7.5f, 0, PlayerAt.z);
+		Vector3[] before = boss.Body.GetComponent<MeshFilter>().sharedMesh.vertices;
+		for (int shot = 0; shot < 6; shot++)
+		{
+			Hold(1, KeyCode.RightArrow, KeyCode.Space);
+			Step(30);
+		}
+		Assert.True(boss == null);
+		Assert.NotEqual(before, boss.Body.GetComponent<MeshFilter>().mesh.vertices);
+		Assert.Equal(1, manager.GetScore(1, 5));
+		Step(60);
+		Assert.Equal("STAGE 7", Text("Stage"));
+		Assert.Equal(100, GooglePlayGames.PlayGamesPlatform.Instance.Progress[GPGSIds.achievement_bronze]);
+	}
+}
+
+public class SessionTests : StageTest
+{
+	static int[,] MapFile(int stage)
+	{
+		string[] lines = System.IO.File.ReadAllLines(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", stage + ".txt"));
+		var map = new int[13, 13];
+		for (int z = 0; z < 13; z++)
+			for (int x = 0; x < 13; x++) map[x, z] = int.Parse(lines[z].Split(' ')[x]);
+		return map;
+	}
+
+	[Fact]
+	public void NextStageIsSavedWithTheMenuWhenNewlyReachedElseItsMapPlays()
+	{
+		Play(1, 2);
+		Quiet();
+		Send("Manager", "NextLevel");
+		Assert.True(Named("LoadProgress").activeSelf);
+		Step(2);
+		Assert.NotNull(Find<MainMenu>());
+		Assert.Equal((2, 2, 2), (PlayerPrefs.GetInt("PlayerLevel"), PlayerPrefs.GetInt("TankLevel"), PlayerPrefs.GetInt("StartLive")));
+		Send("MainMenu", "Play", "1");
+		Step(200);
+		Data.Map[4, 4] = 19;
+		Manager first = Find<Manager>();
+		Send("Manager", "NextLevel");
+		Step(3);
+		Assert.Equal(2, Data.Stage);
+		Assert.Equal(MapFile(2), Data.Map);
+		Assert.NotSame(first, Find<Manager>());
+	}
+
+	[Fact]
+	public void RestartReplaysTheMapSaveKeepsTankAndLivesExitGoesToTheMenu()
+	{
+		Manager manager = Play(1, (4, 3, 19));
+		Quiet();
+		Send("Manager", "Restart");
+		Assert.Equal("9%", Text("Percent"));
+		Step(200);
+		Assert.NotSame(manager, Find<Manager>());
+		Assert.Equal(1, Count("Water", 4, 3));
+		manager = Find<Manager>();
+		manager.Live = 4;
+		Send("Manager", "SaveGame");
+		Assert.Equal((2, 2, 1, 4), (Data.Stage, PlayerPrefs.GetInt("PlayerLevel"), PlayerPrefs.GetInt("TankLevel"), PlayerPrefs.GetInt("StartLive")));
+		Send("Manager", "ExitGame");
+		Step(2);
+		Assert.NotNull(Find<MainMenu>());
+		Assert.Null(Find<Manager>());
+	}
+
+	[Fact]
+	public void PauseFreezesTheGameAndItsMusicTheSameAgainResumesBoth()
+	{
+		Play(1);
+		Quiet();
+		AudioSource music = Named("MyResp").GetComponent<AudioSource>();
+		Assert.True(music.isPlaying);
+		Send("Pause", "SetPause");
+		Vector3 at = PlayerAt;
+		Hold(20, KeyCode.UpArrow);
+		Assert.Equal((0f, false, at), (Time.timeScale, music.isPlaying, PlayerAt));
+		Send("Pause", "SetPause");
+		Hold(20, KeyCode.UpArrow);
+		Assert.Equal((1f, true), (Time.timeScale, music.isPlaying));
+		Assert.NotEqual(at, PlayerAt);
+	}
+
+	[Fact]
+	public void ShareOpensTheAddressWithTheScore()
+	{
+		Manager manager = Play(1);
+		manager.SetScore(1, 2);
+		Send("Manager", "ShareFB");
+		Assert.StartsWith("http://www.facebook.com/dialog/feed?app_id=", Application.lastOpenedURL);
+		Assert.Contains("&description=My+result+is+200+points", Application.lastOpenedURL);
+		Send("Manager", "ShareTW");
+		Assert.StartsWith("http://twitter.com/intent/tweet?text=My+result+is+200+points+in+%23TankDestroyerGame", Application.lastOpenedURL);
+	}
+
+	[Fact]
+	public void FacesShowTowardEmptyCellsAndFollowWhenANeighbourGoes()
+	{
+		Play(1, (4, 2, 1), (3, 2, 0), (8, 2, 10), (8, 3, 0));
+		Quiet();
+		bool Shown(GameObject g, int face) => (g.GetComponent<Bricks>()?.S ?? g.GetComponent<Stone>().S)[face].GetComponent<MeshRenderer>().enabled;
+		GameObject At(string tag, float x, float z) => GameObject.FindGameObjectsWithTag(tag).First(g => g.transform.position.x == x && g.transform.position.z == z);
+		GameObject corner = At("Bricks", 4.125f, 2.125f), stone = At("Stone", 8.25f, 2.75f);
+		Assert.Equal((true, false, true, false), (Shown(corner, 2), Shown(corner, 0), Shown(corner, 1), Shown(corner, 3)));
+		Assert.Equal((true, false, false, true), (Shown(stone, 2), Shown(stone, 0), Shown(stone, 1), Shown(stone, 3)));
+		Obj.Destroy(At("Bricks", 4.375f, 2.125f));
+		Obj.Destroy(At("Stone", 8.75f, 2.75f));
+		Step(2);
+		Assert.True(Shown(corner, 0) && Shown(stone, 0));
+		GameObject[] ground = Engine.AllObjects().Where(g => g.GetComponent<GroundTile>() != null).ToArray();
+		bool Edge(int x, int z, int s) => ground.First(g => g.transform.position.x == x + 1 && g.transform.position.z == z + 1).GetComponent<GroundTile>().S[s].GetComponent<MeshRenderer>().enabled;
+		Assert.Equal((true, false, true, false), (Edge(2, 0, 4), Edge(2, 0, 0), Edge(2, 2, 3), Edge(2, 0, 3)));
+		Assert.Equal((true, false, true), (Edge(6, 0, 0), Edge(6, 0, 4), Edge(6, 1, 7)));
+	}
+
+	[Fact]
+	public void HoldingSSavesScreenshotsAtFourTimesTheScreen()
+	{
+		Step(1);
+		Hold(2, KeyCode.S);
+		var shot = new Texture2D(1, 1);
+		shot.LoadImage(System.IO.File.ReadAllBytes(System.IO.Path.Combine(DataFolder, "screen2.png")));
+		Assert.Equal((1280, 960), (shot.width, shot.height));
 	}
 }

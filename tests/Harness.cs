@@ -36,6 +36,7 @@ public abstract class StageTest : GameTest
 	{
 		Step(1);
 		Data.TankLevel = tank;
+		Data.PlayerLevel = System.Math.Max(Data.PlayerLevel, stage);
 		Send("MainMenu", "Play", stage.ToString());
 		foreach (var c in cells) Data.Map[c.x, c.z] = c.tile;
 		Step(200);
