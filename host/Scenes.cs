@@ -181,34 +181,8 @@ public static class Scenes
 		GameObject bricksCrash = Effect("BricksCrash");
 		bricksCrash.SetActive(false);
 		GameObject stoneCrash = Effect("StoneCrash");
-		for (int n = 1; n <= 9; n++)
-		{
-			GameObject cell = Obj("Bricks" + n);
-			for (int a = 0; a < 4; a++)
-				for (int b = 0; b < 4; b++)
-				{
-					GameObject brick = Obj("Brick", cell.transform, 0.125f + 0.25f * a, 0.125f + 0.25f * b, "Bricks");
-					Box(brick, 0.25f, 0.25f);
-					Bricks script = brick.AddComponent<Bricks>();
-					script.BricksCrash = bricksCrash;
-					script.S = Faces(brick.transform, 4);
-				}
-			tiles[n] = Engine.Prefab(cell);
-		}
-		for (int n = 10; n <= 18; n++)
-		{
-			GameObject cell = Obj("Stones" + (n - 9));
-			for (int a = 0; a < 2; a++)
-				for (int b = 0; b < 2; b++)
-				{
-					GameObject stone = Obj("Stone", cell.transform, 0.25f + 0.5f * a, 0.25f + 0.5f * b, "Stone");
-					Box(stone, 0.5f, 0.5f);
-					Stone script = stone.AddComponent<Stone>();
-					script.StoneCrash = stoneCrash;
-					script.S = Faces(stone.transform, 6);
-				}
-			tiles[n] = Engine.Prefab(cell);
-		}
+		for (int n = 1; n <= 9; n++) tiles[n] = Pieces("Bricks" + n, "Bricks", 4, typeof(Bricks), "BricksCrash", bricksCrash, 4);
+		for (int n = 10; n <= 18; n++) tiles[n] = Pieces("Stones" + (n - 9), "Stone", 2, typeof(Stone), "StoneCrash", stoneCrash, 6);
 		tiles[19] = Engine.Prefab(Obj("Water", null, 0, 0, "Water"));
 		Box(tiles[19], 1, 1, false, 0.5f, 0.5f);
 		tiles[20] = Effect("Grass");
@@ -220,6 +194,23 @@ public static class Scenes
 		tiles[24] = Engine.Prefab(Obj("Trash", null, 0, 0, "Trash"));
 		Box(tiles[24], 1, 1, false, 0.5f, 0.5f);
 		return tiles;
+	}
+
+	/// <summary>A cell of across x across pieces, each with its script, its crash effect and its faces.</summary>
+	static GameObject Pieces(string name, string tag, int across, System.Type script, string crashField, GameObject crash, int faces)
+	{
+		GameObject cell = Obj(name);
+		float size = 1f / across;
+		for (int a = 0; a < across; a++)
+			for (int b = 0; b < across; b++)
+			{
+				GameObject piece = Obj(tag, cell.transform, size * (a + 0.5f), size * (b + 0.5f), tag);
+				Box(piece, size, size);
+				Component c = piece.AddComponent(script);
+				Set(c, crashField, crash);
+				Set(c, "S", Faces(piece.transform, faces));
+			}
+		return Engine.Prefab(cell);
 	}
 
 	static GameObject[] Bonuses()

@@ -65,7 +65,7 @@ namespace AppodealAds.Unity.Api
 
 		public static bool show(int adTypes)
 		{
-			if (!isLoaded(adTypes) || showing != 0) return false;
+			if (!isLoaded(adTypes)) return false;
 			showing = adTypes;
 			ends = Time.realtimeSinceStartup + 3;
 			Debug.Log("Ad shown");

@@ -551,6 +551,15 @@ public class SessionTests : StageTest
 	}
 
 	[Fact]
+	public void WeightsSpreadFromACellLessOverBricksNotIntoStoneOrWaterNorOffTheField()
+	{
+		Manager manager = Play(1, (5, 3, 19));
+		manager.SetVes(20, 4, 2);
+		Assert.Equal((20, 15, 12, 15, 0, 0), (manager.GetVes(4, 2), manager.GetVes(4, 3), manager.GetVes(3, 2), manager.GetVes(5, 2), manager.GetVes(6, 2), manager.GetVes(5, 3)));
+		Assert.Equal((0, 0, 0, 0), (manager.GetVes(-1, 2), manager.GetVes(13, 2), manager.GetVes(4, -1), manager.GetVes(4, 13)));
+	}
+
+	[Fact]
 	public void FacesShowTowardEmptyCellsAndFollowWhenANeighbourGoes()
 	{
 		Play(1, (4, 2, 1), (3, 2, 0), (8, 2, 10), (8, 3, 0));
