@@ -210,6 +210,20 @@ public class EnemyTests : StageTest
 	}
 
 	[Fact]
+	public void OnStage35EveryTwentiethAppearanceIsABoss()
+	{
+		Manager manager = Play(35);
+		Find<EnemyRespown>().NumberTanks = 30;
+		for (int i = 0; i < 2; i++)
+		{
+			manager.Stop();
+			Step(460);
+		}
+		Assert.Equal("~", Text("Enemies"));
+		Assert.Equal(new[] { 19 }, Enumerable.Range(0, Enemies.Length).Where(i => Enemies[i].Type == 5));
+	}
+
+	[Fact]
 	public void AHitTakesALifeSmokeThenFireThenTheKillCountsForItsType()
 	{
 		Manager manager = Play(1);

@@ -17,6 +17,7 @@ public class MenuTests : GameTest
 		Assert.Equal((1, 1, 2), (Data.PlayerLevel, Data.TankLevel, Data.StartLive));
 		Assert.Contains("screen MainMenu", Data.GA.Hits);
 		Assert.True(Social.localUser.authenticated);
+		Assert.True(AppodealAds.Unity.Api.Appodeal.isLoaded(AppodealAds.Unity.Api.Appodeal.SKIPPABLE_VIDEO));
 		DataManager first = Data;
 		PlayerPrefs.SetInt("NSesion", 8);
 		PlayerPrefs.SetInt("PlayerLevel", 5);
