@@ -149,7 +149,7 @@ public static class Scenes
 			path.nodes = new List<Vector3> { new Vector3(-2, 3, y + 0.5f), new Vector3(15, 3, y + 0.5f) };
 		}
 
-		GameObject camera = Obj("Camera", null, 6.5f, -4);
+		GameObject camera = Obj("Camera");
 		camera.transform.position = new Vector3(6.5f, 12, -4);
 		camera.transform.eulerAngles = new Vector3(60, 0, 0);
 		camera.AddComponent<CameraMove>().myRespown = myRespown;
@@ -274,7 +274,7 @@ public static class Scenes
 
 	static Gun AddGun(GameObject tank, GameObject shell, float reload, bool enemy)
 	{
-		GameObject gunObject = Obj("Gun", tank.transform, 0, -0.5f);
+		GameObject gunObject = Obj("Gun", tank.transform);
 		gunObject.transform.localPosition = new Vector3(0, 0.5f, -0.5f);
 		gunObject.AddComponent<AudioSource>();
 		Gun gun = gunObject.AddComponent<Gun>();
@@ -392,7 +392,7 @@ public static class Scenes
 
 	static Aircraft Aircraft()
 	{
-		GameObject start = Obj("BAStart", null, -2, -2);
+		GameObject start = Obj("BAStart");
 		start.transform.position = new Vector3(-2, 3, -2);
 		GameObject plane = Obj("BonusAircraft");
 		plane.transform.position = start.transform.position;

@@ -80,7 +80,6 @@ namespace UnityEngine
 			Engine.Register(c);
 		}
 
-		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (transform.parentT is null || transform.parentT.gameObject.activeInHierarchy);
 		public void SetActive(bool value) => active = value;

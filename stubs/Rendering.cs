@@ -15,7 +15,7 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		Material own;
-		public Material material { get => own ?? (own = new Material()); set => own = value; }
+		public Material material => own ?? (own = new Material());
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -66,7 +66,7 @@ namespace UnityEngine
 		public Mesh sharedMesh;
 		Mesh own;
 		/// <summary>As in Unity, this filter's own copy of the shared mesh.</summary>
-		public Mesh mesh { get => own ?? (own = sharedMesh?.Copy() ?? new Mesh()); set => own = value; }
+		public Mesh mesh => own ?? (own = sharedMesh?.Copy() ?? new Mesh());
 	}
 
 	public class ParticleSystem : Component
