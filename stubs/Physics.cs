@@ -142,7 +142,7 @@ namespace UnityEngine
 			return new ContactPoint { point = (min + max) / 2, normal = normal };
 		}
 
-		static void Send(Shape self, Shape other, string message, object argument)
+		static void Send(Shape self, string message, object argument)
 		{
 			GameObject own = self.collider.gameObject, body = self.body?.gameObject;
 			own.SendMessage(message, argument);
@@ -167,20 +167,20 @@ namespace UnityEngine
 				(Shape a, Shape b) = pair.Value;
 				if (a.collider.isTrigger || b.collider.isTrigger)
 				{
-					Send(a, b, "OnTriggerEnter", b.collider);
-					Send(b, a, "OnTriggerEnter", a.collider);
+					Send(a, "OnTriggerEnter", b.collider);
+					Send(b, "OnTriggerEnter", a.collider);
 					continue;
 				}
-				Send(a, b, "OnCollisionEnter", Hit(a, b));
-				Send(b, a, "OnCollisionEnter", Hit(b, a));
+				Send(a, "OnCollisionEnter", Hit(a, b));
+				Send(b, "OnCollisionEnter", Hit(b, a));
 				blocked.Add((a, b));
 			}
 			foreach (var pair in touching.Where(p => !now.ContainsKey(p.Key) && !ignored.Contains(p.Key)).ToArray())
 			{
 				(Shape a, Shape b) = pair.Value;
 				if (!(a.collider.isTrigger || b.collider.isTrigger) || !a.collider || !b.collider) continue;
-				Send(a, b, "OnTriggerExit", b.collider);
-				Send(b, a, "OnTriggerExit", a.collider);
+				Send(a, "OnTriggerExit", b.collider);
+				Send(b, "OnTriggerExit", a.collider);
 			}
 			bool moved = false;
 			foreach ((Shape a, Shape b) in blocked)
