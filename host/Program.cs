@@ -101,7 +101,10 @@ public static class Commands
 		return BonusTypes.Any(t => g.GetComponent(t) != null) ? '+' : '.';
 	}
 
-	/// <summary>The field (row z = 12 on top), the texts on screen and the buttons that are off.</summary>
+	static string Picture(Texture2D texture) =>
+		string.IsNullOrEmpty(texture.name) ? texture.width + " x " + texture.height : texture.name;
+
+	/// <summary>The field (row z = 12 on top), then the texts, buttons, toggles, hidden canvases and pictures on screen.</summary>
 	public static string Show()
 	{
 		var field = new char[13, 13];
@@ -125,7 +128,13 @@ public static class Commands
 			foreach (UnityEngine.UI.Text label in g.GetComponents<UnityEngine.UI.Text>())
 				if (label.enabled) text.Append(g.name + ": " + label.text + "\n");
 			foreach (UnityEngine.UI.Button button in g.GetComponents<UnityEngine.UI.Button>())
-				if (!button.interactable) text.Append(g.name + ": not interactable\n");
+				text.Append(g.name + (button.interactable ? ": button\n" : ": not interactable\n"));
+			foreach (UnityEngine.UI.Toggle toggle in g.GetComponents<UnityEngine.UI.Toggle>())
+				text.Append(g.name + (toggle.isOn ? ": on\n" : ": off\n"));
+			foreach (Canvas canvas in g.GetComponents<Canvas>())
+				if (!canvas.enabled) text.Append(g.name + ": hidden\n");
+			foreach (UnityEngine.UI.Image image in g.GetComponents<UnityEngine.UI.Image>())
+				if (image.sprite != null) text.Append(g.name + ": " + Picture(image.sprite.texture) + "\n");
 		}
 		return text.ToString();
 	}
@@ -136,6 +145,7 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		Commands.Start(args.Length > 0 ? args[0] : null, Environment.TickCount);
+		Engine.Step(1);
 		string line;
 		while ((line = Console.ReadLine()) != null) Console.Write(Commands.Execute(line));
 	}
