@@ -301,28 +301,33 @@ public class Manager : MonoBehaviour
 		}
 		else
 		{
-			string mapText = ((TextAsset) Resources.Load("" + dataManager.Stage, typeof(TextAsset))).text;
-			int pos = 0;
-			for (int j = 0; j < 13; j++)
-			{
-				for (int i = 0; i < 13; i++)
-				{
-					string Temp = string.Empty;
-					while ((pos < mapText.Length) && (!mapText[pos].Equals(' ')) && (!mapText[pos].Equals('\n')))
-					{
-						Temp += mapText[pos];
-						pos++;
-					}
+			ReadMap(dataManager, dataManager.Stage);
+			StartCoroutine(StartLevel());
+		}
+	}
 
+	/// <summary>Reads stage's map (Resources/stage.txt) into dataManager.Map.</summary>
+	public static void ReadMap(DataManager dataManager, int stage)
+	{
+		string mapText = ((TextAsset) Resources.Load("" + stage, typeof(TextAsset))).text;
+		int pos = 0;
+		for (int j = 0; j < 13; j++)
+		{
+			for (int i = 0; i < 13; i++)
+			{
+				string Temp = string.Empty;
+				while ((pos < mapText.Length) && (!mapText[pos].Equals(' ')) && (!mapText[pos].Equals('\n')))
+				{
+					Temp += mapText[pos];
 					pos++;
-					dataManager.Map[i, j] = (byte)int.Parse(Temp);
 				}
 
 				pos++;
-				pos++;
+				dataManager.Map[i, j] = (byte)int.Parse(Temp);
 			}
 
-			StartCoroutine(StartLevel());
+			pos++;
+			pos++;
 		}
 	}
 
