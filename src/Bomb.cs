@@ -24,8 +24,8 @@ public class Bomb : MonoBehaviour {
 				GameObject T=GameObject.FindGameObjectsWithTag ("EnemyTank").GetValue(i)as GameObject;
 				T.GetComponent<EnemyTank>().destroy(true);
 			
-				Destroy(gameObject);
 	}
+				Destroy(gameObject);
 }
 	}
 }

@@ -78,11 +78,15 @@ public class DataManager : MonoBehaviour, IInterstitialAdListener, ISkippableVid
             NSesion = PlayerPrefs.GetInt("NSesion");
         }
 
-        // Saves the next session number. The rating button shows only from the eighth session on
-        // (NSesion > 7).
+        // Saves the next session number. A second copy, made when the menu loads again, reads the
+        // number already saved for the next session and saves nothing. The rating button shows
+        // only from the eighth session on (NSesion > 7).
         if (NSesion >= 1)
         {
-            PlayerPrefs.SetInt("NSesion", NSesion + 1);
+            if (FindObjectsOfType<DataManager>().Length > 1)
+                NSesion--;
+            else
+                PlayerPrefs.SetInt("NSesion", NSesion + 1);
             if (NSesion > 7)
                 RatingButton.SetActive(true);
             else

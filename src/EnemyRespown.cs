@@ -68,7 +68,7 @@ public class EnemyRespown : MonoBehaviour
 
     public void BossRespown()
     {
-        int PP = (int)(Random.value * 3);
+        int PP = Random.Range(0, 3);
         ParticleSystem ps = RespownPoint[PP].GetComponentInChildren<ParticleSystem>();
         ps.Play();
         // BossNumber() must be nonzero here, so this is valid only on stages 7, 14, 21 and 28.
@@ -77,7 +77,7 @@ public class EnemyRespown : MonoBehaviour
 
     void Respown()
     {
-        int N = (int)(Random.value * 3);
+        int N = Random.Range(0, 3);
         float K = Random.value;
         // Cascade with bar b: type 0 with chance b, else type 1 with chance b, else type 2 with
         // chance b, otherwise type 3. For b = 0.5 that gives 0.5, 0.25, 0.125 and 0.125.
@@ -105,7 +105,7 @@ public class EnemyRespown : MonoBehaviour
             if (NBoss <= 0)
             {
                 NBoss = 20;
-                StartCoroutine(CreateNewBoss(Boss[(int)(Random.value * 4)], RespownPoint[N].transform.position, RespownPoint[N].transform.rotation));
+                StartCoroutine(CreateNewBoss(Boss[Random.Range(0, 4)], RespownPoint[N].transform.position, RespownPoint[N].transform.rotation));
                 return;
             }
         }

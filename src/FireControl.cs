@@ -3,7 +3,7 @@ using UnityEngine;
 public class FireControl : MonoBehaviour {
 	bool fire;
 	void FixedUpdate () {
-		if (fire) {
+		if (fire && gameObject.GetComponent<MyRespown> ().MyTank != null) {
 			gameObject.GetComponent<MyRespown> ().MyTank.GetComponentInChildren<Gun> ().Fire ();
 		}
 	}

@@ -45,6 +45,7 @@ public class JoisticButton : MonoBehaviour {
 		
 
 			MyTank=MyRespown.GetComponent<MyRespown>().MyTank;
+			if (MyTank == null) return;
 			if (U) {
 				MyTank.GetComponent<Tank>().MoveForvard(y);
 			} 

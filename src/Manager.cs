@@ -29,6 +29,7 @@ public class Manager : MonoBehaviour
 	public GameObject gOMenu;
 	public GameObject PlusButton;
 	private bool youwin;
+	private bool youWinStarted;
 	public Win YWin;
 	public GameObject LoadProgress;
 	public GameObject MyResp;
@@ -75,7 +76,7 @@ public class Manager : MonoBehaviour
 							}
 							else
 							{
-								int i = (int)(Random.value * 5);
+								int i = Random.Range(0, 5);
 								World = Instantiate(Worlds[i], Worlds[i].transform.position, Worlds[i].transform.rotation);
 							}
 						}
@@ -85,7 +86,7 @@ public class Manager : MonoBehaviour
 		}
 		else
 		{
-			int i = (int)(Random.value * 5);
+			int i = Random.Range(0, 5);
 			World = Instantiate(Worlds[i], Worlds[i].transform.position, Worlds[i].transform.rotation);
 		}
 
@@ -206,9 +207,10 @@ public class Manager : MonoBehaviour
 						BossResp = true;
 					}
 				}
-				else
+				else if (!youWinStarted)
 				{
 					YouWin();
+					youWinStarted = true;
 				}
 			}
 		}
@@ -537,7 +539,7 @@ public class Manager : MonoBehaviour
 	public void NBonus(Vector3 pos)
 	{
 		Random.seed = (int) Time.time;
-		int bonusType = (int) (Random.value * 7);
+		int bonusType = Random.Range(0, 7);
 
 		Vector3 NewPos = new Vector3(pos.x, Bonus[bonusType].transform.position.y, pos.z);
 

@@ -30,6 +30,7 @@ public class SaveLoadList : MonoBehaviour {
 		int k = 0;
 		
 		for (int i=0; i<32; i++) {
+			if (Text [i] != null && Text [i] != NoneSave && Text [i] != NoneLoad) Destroy (Text [i]);
 			string f = MainPath + i + ".png";
 			bool b = false;
 			for (int j=0; j<Files.Length && !b; j++) {
@@ -127,6 +128,7 @@ public class SaveLoadList : MonoBehaviour {
 		BinaryWriter binary = new BinaryWriter(fs);
 		binary.Write(tex.EncodeToPNG());
 		fs.Close();
+		Destroy (tex);
 		
 		StreamWriter sw = new StreamWriter(f1,false,Encoding.Default);
 		for (int j=0; j<13; j++) {

@@ -55,6 +55,7 @@ namespace UnityEngine
 		static System.Random generator = new System.Random();
 		static int lastSeed;
 		public static float value => (float)generator.NextDouble();
+		public static int Range(int min, int max) => generator.Next(min, max);
 		public static int seed
 		{
 			get => lastSeed;

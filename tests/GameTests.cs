@@ -437,6 +437,10 @@ public class WinTests : StageTest
 		manager.Enemy = 0;
 		Step(51);
 		Assert.Equal("STAGE 34", Text("Stage"));
+		// The win's one-second wait was started once, and it is over.
+		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
+		var routines = (System.Collections.IList)typeof(Engine).GetField("routines", flags).GetValue(null);
+		Assert.DoesNotContain(routines.Cast<object>(), c => c.GetType().GetField("routine", flags).GetValue(c).GetType().Name.Contains("YW"));
 		Assert.False(Data.AdIsShow());
 		Step(60);
 		Assert.Equal(("1", "100", "100"), (Text("Kills1_1"), Text("Points1_1"), Text("Total1")));

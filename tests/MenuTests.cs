@@ -25,10 +25,11 @@ public class MenuTests : GameTest
 		Step(2);
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<DataManager>());
 		Assert.Same(first, Data);
-		Assert.True(Named("RatingButton").activeSelf);
+		Assert.False(Named("RatingButton").activeSelf);
 		Commands.Start(DataFolder, 1);
 		Step(1);
-		Assert.Equal((10, 5), (PlayerPrefs.GetInt("NSesion"), Data.PlayerLevel));
+		Assert.True(Named("RatingButton").activeSelf);
+		Assert.Equal((9, 5), (PlayerPrefs.GetInt("NSesion"), Data.PlayerLevel));
 		Assert.Equal(0, Engine.Exceptions);
 	}
 
