@@ -19,7 +19,7 @@ public class Aircraft : MonoBehaviour {
 		if (!fly) return;
 		if (!redy) return;
 		if (Vector3.Distance (Point, new Vector3 (transform.position.x, 0, transform.position.z)) <= 1f) {
-			GameObject Spawn = Instantiate (Box, transform.position, Box.transform.rotation)as GameObject;
+			GameObject Spawn = Instantiate (Box, transform.position, Box.transform.rotation);
 			Spawn.GetComponent<Box>().go(Point);
 			redy = false;
 		}

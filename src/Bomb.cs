@@ -21,7 +21,7 @@ public class Bomb : MonoBehaviour {
 			
 			manager.SetScore (1, 6);
 			for (int i = 0; i < GameObject.FindGameObjectsWithTag ("EnemyTank").Length; i++) {
-				GameObject T=GameObject.FindGameObjectsWithTag ("EnemyTank").GetValue(i)as GameObject;
+				GameObject T=GameObject.FindGameObjectsWithTag ("EnemyTank")[i];
 				T.GetComponent<EnemyTank>().destroy(true);
 			
 	}

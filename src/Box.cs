@@ -12,14 +12,14 @@ public class Box : MonoBehaviour {
 
 	void Bonus(){
 		Destroy (gameObject, 0.6f);
-		GameObject spurp = Instantiate (Spurp, transform.position, Spurp.transform.rotation)as GameObject;
+		GameObject spurp = Instantiate (Spurp, transform.position, Spurp.transform.rotation);
 		Destroy (spurp, 1f);
 		StartCoroutine (Create ());
 	}
 	IEnumerator Create(){
 		yield return new WaitForSeconds (0.5f);
 		
-		Manager manager = FindObjectOfType (typeof(Manager)) as Manager;
+		Manager manager = FindObjectOfType<Manager>();
 		manager.NBonus (position);
 	}
 }

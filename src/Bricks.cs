@@ -26,7 +26,7 @@ public class Bricks : MonoBehaviour {
         updateStat = true;
 
         // The crash effect is created up front. Crash only activates it.
-        BC = (GameObject)Instantiate(BricksCrash, gameObject.transform.position, gameObject.transform.rotation);
+        BC = Instantiate(BricksCrash, gameObject.transform.position, gameObject.transform.rotation);
     }
 
     // Update is called once per frame

@@ -126,7 +126,7 @@ public class EnemyRespown : MonoBehaviour
     {
         yield return new WaitForSeconds(0.5f);
 
-        Tank = Instantiate(Tank, position, rotation) as GameObject;
+        Tank = Instantiate(Tank, position, rotation);
         NTank++;
         RespownTank++;
         manager.Enemy--;

@@ -34,8 +34,8 @@ public class EnemyTank : MonoBehaviour {
     {
         XX = (int)transform.position.x;
         YY = (int)transform.position.z;
-        manager = FindObjectOfType(typeof(Manager)) as Manager;
-        dataManager = FindObjectOfType(typeof(DataManager)) as DataManager;
+        manager = FindObjectOfType<Manager>();
+        dataManager = FindObjectOfType<DataManager>();
         OldPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
         rend = Body.GetComponent<Renderer>();
         Speed += 1.5f * dataManager.Stage / 35;
@@ -71,7 +71,7 @@ public class EnemyTank : MonoBehaviour {
             if (stime < 0.0f)
             {
                 GameObject t = Instantiate(Sled, transform.position + transform.up * 0.04f,
-                    transform.rotation)  as GameObject;
+                    transform.rotation);
                 stime = 0.1f;
             }
         }
@@ -80,7 +80,7 @@ public class EnemyTank : MonoBehaviour {
             ttime -= Time.deltaTime;
             if (ttime < 0.0f)
             {
-                GameObject t = Instantiate(Tre, transform.position - transform.up * 0.005f, transform.rotation) as GameObject;
+                GameObject t = Instantiate(Tre, transform.position - transform.up * 0.005f, transform.rotation);
                 ttime = 0.2f;
             }
         }
@@ -369,13 +369,13 @@ public class EnemyTank : MonoBehaviour {
 		{
 			if (Live == 2)     // Левел 2
 			{
-				GameObject t = Instantiate(Smoke, transform.position, transform.rotation) as GameObject;
+				GameObject t = Instantiate(Smoke, transform.position, transform.rotation);
 				t.transform.parent = transform;
 			}
 			else             // Левел 1
 			if (Live == 1)
 			{
-				GameObject t = Instantiate(Fire, transform.position, transform.rotation) as GameObject;
+				GameObject t = Instantiate(Fire, transform.position, transform.rotation);
 				t.transform.parent = transform;
 			}
             return;
@@ -385,10 +385,10 @@ public class EnemyTank : MonoBehaviour {
         {
             manager.SetScore(1, Type);      // Баллы + уничтожен вражеский танк. Но не тогда когда весь уровень выигрываем
         }
-		EnemyRespown R = FindObjectOfType(typeof(EnemyRespown)) as EnemyRespown;
+		EnemyRespown R = FindObjectOfType<EnemyRespown>();
 		R.EnemyTankDestoy();
 		GameObject ExploisionObject;
-		ExploisionObject = Instantiate(Crash, transform.position, transform.rotation) as GameObject; // Взрыв
+		ExploisionObject = Instantiate(Crash, transform.position, transform.rotation); // Взрыв
 		
 		if (!manager.IsGameOver())
 		{

@@ -23,7 +23,7 @@ public class GPGSButton : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		dataManager = FindObjectOfType(typeof(DataManager)) as DataManager;
+		dataManager = FindObjectOfType<DataManager>();
 	}
 	
 	// Update is called once per frame

@@ -20,8 +20,8 @@ public class Gun : MonoBehaviour
 		{
 			gameObject.GetComponent<AudioSource>().Stop();
 		}
-		manager = FindObjectOfType(typeof(Manager)) as Manager;
-		tank = GetComponentInParent(typeof(Tank)) as Tank;
+		manager = FindObjectOfType<Manager>();
+		tank = GetComponentInParent<Tank>();
 	}
 	
 	void FixedUpdate ()
@@ -49,7 +49,7 @@ public class Gun : MonoBehaviour
 		{
             dtime = 0.25f;
 			GameObject p;
-			p = Instantiate(Projectile, transform.position, transform.rotation) as GameObject;  // Выстрел
+			p = Instantiate(Projectile, transform.position, transform.rotation);  // Выстрел
 
 			if (gameObject.GetComponents<AudioSource>().Length > 0)                    // При наличии звука проиграть его
 			{

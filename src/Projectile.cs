@@ -82,7 +82,7 @@ public class Projectile : MonoBehaviour
 		}
 		if (target.tag == "Shtab")
 		{
-			Manager MNG = FindObjectOfType(typeof(Manager)) as Manager;
+			Manager MNG = FindObjectOfType<Manager>();
 			MNG.GameOver();
 		}
 		
@@ -91,7 +91,7 @@ public class Projectile : MonoBehaviour
 	
 	public void D(Vector3 pos, Quaternion rotation)       // Уничтожение пули
 	{
-		GameObject E = Instantiate(Explosion, pos, rotation) as GameObject;  // Взрыв
+		GameObject E = Instantiate(Explosion, pos, rotation);  // Взрыв
 		Destroy(E, 1.0f);
 		
 		if (!Enemy)

@@ -40,8 +40,8 @@ public class Tank : MonoBehaviour
 	{
         XX = (int)transform.position.x;
         YY = (int)transform.position.z;
-        manager = FindObjectOfType(typeof(Manager)) as Manager;
-        dataManager = FindObjectOfType(typeof(DataManager)) as DataManager;
+        manager = FindObjectOfType<Manager>();
+        dataManager = FindObjectOfType<DataManager>();
         StartPos = transform.position;      // Для респавна (в будущем)
 		Speed += dataManager.Stage / 35f;
         if (GodOnStart == true)
@@ -65,7 +65,7 @@ public class Tank : MonoBehaviour
             if (stime < 0.0f)
             {
                 GameObject t = Instantiate(Sled, transform.position + transform.up * 0.04f,
-                    transform.rotation) as GameObject;
+                    transform.rotation);
                 stime = 0.1f;
             }
         }
@@ -75,7 +75,7 @@ public class Tank : MonoBehaviour
             ttime -= Time.deltaTime;
             if (ttime < 0.0f)
             {
-                GameObject t = Instantiate(Tre, transform.position, transform.rotation) as GameObject;
+                GameObject t = Instantiate(Tre, transform.position, transform.rotation);
                 ttime = 0.2f;
             }
         }
@@ -258,8 +258,8 @@ public class Tank : MonoBehaviour
 	{
 		if (LevelUpTank != null)
 		{
-			MyRespown MR = FindObjectOfType(typeof(MyRespown)) as MyRespown;  // Сообщаем точке возрождения о новом танке
-			MR.MyTank = Instantiate(LevelUpTank, transform.position, transform.rotation) as GameObject;  // Создаем НАС
+			MyRespown MR = FindObjectOfType<MyRespown>();  // Сообщаем точке возрождения о новом танке
+			MR.MyTank = Instantiate(LevelUpTank, transform.position, transform.rotation);  // Создаем НАС
 			Destroy(gameObject);                             // И уничтожаем старый танк
 		}
 	}
@@ -312,7 +312,7 @@ public class Tank : MonoBehaviour
 			return;
 		}
 		GameObject ExploisionObject;
-		ExploisionObject = Instantiate(Crash, transform.position, transform.rotation) as GameObject;
+		ExploisionObject = Instantiate(Crash, transform.position, transform.rotation);
 		
 		if (!manager.IsGameOver())
 		{

@@ -14,7 +14,7 @@ public class Win : MonoBehaviour {
 		if (win)
 			return;
 		win = true;
-		manager= FindObjectOfType (typeof(Manager))as Manager;
+		manager= FindObjectOfType<Manager>();
 		if (manager.IsGameOver ()&&!manager.IsWin())return;
 		gameObject.SetActive (true);
 

@@ -54,8 +54,6 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 		public static T[] FindObjectsOfType<T>() where T : Object => Engine.SceneComponents(typeof(T)).Cast<T>().ToArray();
-		public static Object FindObjectOfType(Type type) => Engine.SceneComponents(type).FirstOrDefault();
-		public static Object[] FindObjectsOfType(Type type) => Engine.SceneComponents(type).ToArray();
 	}
 
 	public sealed class GameObject : Object
@@ -150,7 +148,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
 		public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-		public Component GetComponentInParent(Type type) => go.GetComponentInParent(type);
 	}
 
 	public class Behaviour : Component
