@@ -36,7 +36,7 @@ public class Aircraft : MonoBehaviour {
 	}
 	void BAP(){
 		Effect.SetActive (false);
-		transform.position = new Vector3 (BAStart.transform.position.x, BAStart.transform.position.y, BAStart.transform.position.z);
+		transform.position = BAStart.transform.position;
 		GetComponent<AudioSource> ().Stop ();
 		fly = false;
 	}

@@ -76,7 +76,7 @@ public class CreatorManager : MonoBehaviour {
 	public void NewTile (int i,int j,int TileType){
 		Vector3 position = new Vector3 (i,0, j);
 		
-		GameObject Obj = Instantiate (Tiles[TileType], position, Tiles[TileType].transform.rotation);
+		Instantiate (Tiles[TileType], position, Tiles[TileType].transform.rotation);
 	}
 
 	void Update () {

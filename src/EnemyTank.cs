@@ -36,7 +36,7 @@ public class EnemyTank : MonoBehaviour {
         YY = (int)transform.position.z;
         manager = FindObjectOfType<Manager>();
         dataManager = FindObjectOfType<DataManager>();
-        OldPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        OldPosition = transform.position;
         rend = Body.GetComponent<Renderer>();
         Speed += 1.5f * dataManager.Stage / 35;
         StartCoroutine(Bonus());
@@ -50,8 +50,6 @@ public class EnemyTank : MonoBehaviour {
 	void OnCollisionEnter(Collision collision)  // При столкновении с водой наш танк может плавать по воде в случае boat = true
 	{
 		GameObject target = collision.gameObject;
-		ContactPoint contact = collision.contacts[0];
-		Quaternion rotation = Quaternion.FromToRotation(Vector3.up, contact.normal);
 		
 		if (target.CompareTag("Water") && boat == true)
 		{
@@ -70,7 +68,7 @@ public class EnemyTank : MonoBehaviour {
             stime -= Time.deltaTime;
             if (stime < 0.0f)
             {
-                GameObject t = Instantiate(Sled, transform.position + transform.up * 0.04f,
+                Instantiate(Sled, transform.position + transform.up * 0.04f,
                     transform.rotation);
                 stime = 0.1f;
             }
@@ -80,7 +78,7 @@ public class EnemyTank : MonoBehaviour {
             ttime -= Time.deltaTime;
             if (ttime < 0.0f)
             {
-                GameObject t = Instantiate(Tre, transform.position - transform.up * 0.005f, transform.rotation);
+                Instantiate(Tre, transform.position - transform.up * 0.005f, transform.rotation);
                 ttime = 0.2f;
             }
         }
@@ -101,7 +99,7 @@ public class EnemyTank : MonoBehaviour {
             ReRand = true;   // Поменять сторону движения
         }
 
-        OldPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);  // Запомнить текущую позицию
+        OldPosition = transform.position;  // Запомнить текущую позицию
 
         if (SuperMove)
         {
@@ -387,8 +385,7 @@ public class EnemyTank : MonoBehaviour {
         }
 		EnemyRespown R = FindObjectOfType<EnemyRespown>();
 		R.EnemyTankDestoy();
-		GameObject ExploisionObject;
-		ExploisionObject = Instantiate(Crash, transform.position, transform.rotation); // Взрыв
+		GameObject ExploisionObject = Instantiate(Crash, transform.position, transform.rotation); // Взрыв
 		
 		if (!manager.IsGameOver())
 		{

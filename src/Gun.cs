@@ -44,12 +44,11 @@ public class Gun : MonoBehaviour
 	public void Fire()   // Стреляммм
 	{
 		if ((t <= 0.0f && Enemy) || 
-           (t <= 0.0f && tank.Type == 3 && ProjArray.ToArray().Length < 4) ||
-           (!Enemy && ProjArray.ToArray().Length < 1 && dtime <= 0.0f && (tank.Type == 2 || tank.Type == 1 || tank.Type == 4)))
+           (t <= 0.0f && tank.Type == 3 && ProjArray.Count < 4) ||
+           (!Enemy && ProjArray.Count < 1 && dtime <= 0.0f && (tank.Type == 2 || tank.Type == 1 || tank.Type == 4)))
 		{
             dtime = 0.25f;
-			GameObject p;
-			p = Instantiate(Projectile, transform.position, transform.rotation);  // Выстрел
+			GameObject p = Instantiate(Projectile, transform.position, transform.rotation);  // Выстрел
 
 			if (gameObject.GetComponents<AudioSource>().Length > 0)                    // При наличии звука проиграть его
 			{

@@ -64,7 +64,7 @@ public class Tank : MonoBehaviour
             stime -= Time.deltaTime;
             if (stime < 0.0f)
             {
-                GameObject t = Instantiate(Sled, transform.position + transform.up * 0.04f,
+                Instantiate(Sled, transform.position + transform.up * 0.04f,
                     transform.rotation);
                 stime = 0.1f;
             }
@@ -75,7 +75,7 @@ public class Tank : MonoBehaviour
             ttime -= Time.deltaTime;
             if (ttime < 0.0f)
             {
-                GameObject t = Instantiate(Tre, transform.position, transform.rotation);
+                Instantiate(Tre, transform.position, transform.rotation);
                 ttime = 0.2f;
             }
         }
@@ -267,8 +267,6 @@ public class Tank : MonoBehaviour
 	void OnCollisionEnter(Collision collision)              // Взаимодействие с кирпичом и водой
 	{
 		GameObject target = collision.gameObject;
-		ContactPoint contact = collision.contacts[0];
-		Quaternion rotation = Quaternion.FromToRotation(Vector3.up, contact.normal);
 
 		if (target.CompareTag("Bricks") && TT == true)      // Если столкнулись с кирпичом и не просты мы танк то можем разрушить
 		{
@@ -311,8 +309,7 @@ public class Tank : MonoBehaviour
 			destr = false;
 			return;
 		}
-		GameObject ExploisionObject;
-		ExploisionObject = Instantiate(Crash, transform.position, transform.rotation);
+		GameObject ExploisionObject = Instantiate(Crash, transform.position, transform.rotation);
 		
 		if (!manager.IsGameOver())
 		{

@@ -53,7 +53,7 @@ public class Tile : MonoBehaviour
             return;
 
         // The new tile records its own Type in the map from its own Start.
-        GameObject Tile = Instantiate(manager.GetCurentTile(), transform.position, transform.rotation);
+        Instantiate(manager.GetCurentTile(), transform.position, transform.rotation);
         Destroy(gameObject);
     }
 }
