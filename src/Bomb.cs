@@ -13,9 +13,9 @@ public class Bomb : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other){
 		if (!s)return;
-		GameObject Collider = other.gameObject;
+		GameObject Colider = other.gameObject;
 		
-		if (Collider.CompareTag("MyTank")) {
+		if (Colider.CompareTag("MyTank")) {
 			s = false;
 			Manager manager = FindObjectOfType<Manager>();
 			

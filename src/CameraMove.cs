@@ -21,12 +21,12 @@ public class CameraMove : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        GameObject PPP = myRespown.MyTank;
-        if (PPP != null)
+        GameObject tank = myRespown.MyTank;
+        if (tank != null)
         {
-            transform.position = new Vector3(StartCamera.x - (StartPos.x - PPP.transform.position.x) / 10, transform.position.y,
-            StartCamera.z - (StartPos.z - PPP.transform.position.z) / 5);
-            transform.eulerAngles = new Vector3(StartAngle - (StartPos.z - PPP.transform.position.z) / 2, 0, 0);
+            transform.position = new Vector3(StartCamera.x - (StartPos.x - tank.transform.position.x) / 10, transform.position.y,
+            StartCamera.z - (StartPos.z - tank.transform.position.z) / 5);
+            transform.eulerAngles = new Vector3(StartAngle - (StartPos.z - tank.transform.position.z) / 2, 0, 0);
         }
         else
         {

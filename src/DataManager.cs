@@ -226,15 +226,15 @@ public class DataManager : MonoBehaviour, IInterstitialAdListener, ISkippableVid
         {
             if (w.isDone)
             {
-                string TT = w.text;
+                string text = w.text;
                 // Looks for the first line starting with "AdPeriodAndroid". Remove(0, 16) drops
                 // the 15-character key plus one separator, e.g. "AdPeriodAndroid=120" gives 120.
-                List<string> LL = new List<string>(TT.Split(new string[] { "\r", "\n" }, System.StringSplitOptions.RemoveEmptyEntries));
-                string LLL = LL.Find(line => line.StartsWith("AdPeriodAndroid"));
-                if (LLL != null)
+                List<string> lines = new List<string>(text.Split(new string[] { "\r", "\n" }, System.StringSplitOptions.RemoveEmptyEntries));
+                string periodLine = lines.Find(line => line.StartsWith("AdPeriodAndroid"));
+                if (periodLine != null)
                 {
-                    LLL = LLL.Remove(0, 16);
-                    AdPeriod = float.Parse(LLL);
+                    periodLine = periodLine.Remove(0, 16);
+                    AdPeriod = float.Parse(periodLine);
                     PlayerPrefs.SetFloat("AdPeriod", AdPeriod);
 
                     Debug.Log(AdPeriod);

@@ -14,9 +14,9 @@ public class Destroyer : MonoBehaviour {
 
 	void OnTriggerEnter (Collider other) {
 		
-		GameObject Collider = other.gameObject;
-		if (Collider.tag == "MyTank") Collider.GetComponent<Tank> ().destroy ();
-		if (Collider.tag == "EnemyTank") Collider.GetComponent<EnemyTank> ().destroy (false);
+		GameObject Colider = other.gameObject;
+		if (Colider.tag == "MyTank") Colider.GetComponent<Tank> ().destroy ();
+		if (Colider.tag == "EnemyTank") Colider.GetComponent<EnemyTank> ().destroy (false);
 		
 		
 	}

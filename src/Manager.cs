@@ -223,14 +223,14 @@ public class Manager : MonoBehaviour
 
 	public void ShareFB()
 	{
-		int Schet = GetScore(1, 1) * 100 + GetScore(1, 2) * 200 + GetScore(1, 3) * 300 + GetScore(1, 4) * 400 + GetScore(1, 5) * 1000 + GetScore(1, 6) * 500;
-		dataManager.FaceBook(Schet);
+		int Score = GetScore(1, 1) * 100 + GetScore(1, 2) * 200 + GetScore(1, 3) * 300 + GetScore(1, 4) * 400 + GetScore(1, 5) * 1000 + GetScore(1, 6) * 500;
+		dataManager.FaceBook(Score);
 	}
 
 	public void ShareTW()
 	{
-		int Schet = GetScore(1, 1) * 100 + GetScore(1, 2) * 200 + GetScore(1, 3) * 300 + GetScore(1, 4) * 400 + GetScore(1, 5) * 1000 + GetScore(1, 6) * 500;
-		dataManager.Twitter(Schet);
+		int Score = GetScore(1, 1) * 100 + GetScore(1, 2) * 200 + GetScore(1, 3) * 300 + GetScore(1, 4) * 400 + GetScore(1, 5) * 1000 + GetScore(1, 6) * 500;
+		dataManager.Twitter(Score);
 	}
 	public void ShawRev()
 	{

@@ -17,10 +17,10 @@ public class MyRespown : MonoBehaviour
 		FirstDie = true;
 		manager = FindObjectOfType<Manager>();
 		dataManager = FindObjectOfType<DataManager>();
-		ParticleSystem myns = RespownPoint.GetComponentInChildren<ParticleSystem>();
+		ParticleSystem ps = RespownPoint.GetComponentInChildren<ParticleSystem>();
 		if (QualitySettings.GetQualityLevel() > 0)
 		{
-			myns.Play();
+			ps.Play();
 		}
 
 		start = true;
@@ -46,8 +46,8 @@ public class MyRespown : MonoBehaviour
 			if (MyTank == null)
 			{
 				start = true;
-				ParticleSystem myns = RespownPoint.GetComponentInChildren<ParticleSystem>();
-				myns.Play();
+				ParticleSystem ps = RespownPoint.GetComponentInChildren<ParticleSystem>();
+				ps.Play();
 				StartCoroutine(
 					CreateNewTank(Tanks[0], RespownPoint.transform.position, RespownPoint.transform.rotation));
 			}

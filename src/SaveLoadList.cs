@@ -9,7 +9,7 @@ public class SaveLoadList : MonoBehaviour {
 	public Texture2D NoneLoad;
 	
 	string[] Files;
-	Texture2D[] Text =new Texture2D[32];
+	Texture2D[] Textures =new Texture2D[32];
 	bool Save;
 	bool Load;
 	DataManager dataManager;
@@ -30,7 +30,7 @@ public class SaveLoadList : MonoBehaviour {
 		int k = 0;
 		
 		for (int i=0; i<32; i++) {
-			if (Text [i] != null && Text [i] != NoneSave && Text [i] != NoneLoad) Destroy (Text [i]);
+			if (Textures [i] != null && Textures [i] != NoneSave && Textures [i] != NoneLoad) Destroy (Textures [i]);
 			string f = MainPath + i + ".png";
 			bool b = false;
 			for (int j=0; j<Files.Length && !b; j++) {
@@ -42,10 +42,10 @@ public class SaveLoadList : MonoBehaviour {
 				Texture2D Texture = new Texture2D (Screen.width/4,Screen.height/4);
 				Texture.LoadImage (File.ReadAllBytes (Files [k]));
 				
-				Text [i] = Texture; 
+				Textures [i] = Texture; 
 			}else {
-				if (Save)Text [i] = NoneSave;
-				if (Load)Text [i] = NoneLoad;
+				if (Save)Textures [i] = NoneSave;
+				if (Load)Textures [i] = NoneLoad;
 					
 			}
 
@@ -54,7 +54,7 @@ public class SaveLoadList : MonoBehaviour {
 
 	}
 	public Texture2D GetTexture (int i) {
-		return Text [i];
+		return Textures [i];
 	}
 	public void SaveMap (int n) {
 		if (Save) {
