@@ -62,9 +62,6 @@ public abstract class StageTest : GameTest
 	protected static int Count(string tag, int x, int z) =>
 		GameObject.FindGameObjectsWithTag(tag).Count(g => (int)g.transform.position.x == x && (int)g.transform.position.z == z);
 
-	protected static T Private<T>(object target, string field) =>
-		(T)target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
-
 	protected static Tank Player => Find<MyRespown>().MyTank.GetComponent<Tank>();
 	protected static Vector3 PlayerAt => Find<MyRespown>().MyTank.transform.position;
 
