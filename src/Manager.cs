@@ -18,7 +18,6 @@ public class Manager : MonoBehaviour
 	private GameObject[,] StoneMap = new GameObject[26, 26];
 	private GameObject[,] MapObject = new GameObject[13, 13];
 	private int[,] TanksDestroy = new int[2, 6];
-	private bool first = true;
 	public bool f = true;
 	private bool BossResp;
 	private bool gameOver;
@@ -213,11 +212,6 @@ public class Manager : MonoBehaviour
 					youWinStarted = true;
 				}
 			}
-		}
-
-		if (first)
-		{
-			
 		}
 	}
 
